@@ -1,0 +1,17 @@
+using UnityEngine;
+using System;
+using Ixrito.Language.Texts;
+
+public class LanguageID : MonoBehaviour
+{
+    public LANGUAGE Language;
+    public Action<LANGUAGE> OnSelected;
+
+    public void OnButton()
+    {
+        if (OnSelected != null)
+        {
+            OnSelected(Language);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class InverseNormals : MonoBehaviour {
+
+	void Start () {
+
+        MeshFilter filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
+
+        if (filter != null)
+        {
+            Mesh mesh = filter.mesh;
+
+            // Invert normals.
+            Vector3[] normals = mesh.normals;
+            
+            for (int i = 0; i < normals.Length; i++)
+            { normals[i] = -normals[i];}
+            mesh.normals = normals;
+
+            // Invert mesh faces.
+            for (int m = 0; m < mesh.subMeshCount; m++)
+            {
+                int[] triangles = mesh.GetTriangles(m);
+                for (int i = 0; i < triangles.Length; i += 3)
+                {
+                    int temp = triangles[i + 0];
+                    triangles[i + 0] = triangles[i + 1];
+                    triangles[i + 1] = temp;
+                }
+                mesh.SetTriangles(triangles, m);
+            }
+        }
+	}
+}
