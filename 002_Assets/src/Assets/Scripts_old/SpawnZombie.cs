@@ -103,7 +103,7 @@ public class SpawnZombie : SpawnableRagdoll
             {
                 _scoreManager.IncreaseKillCount();
 
-                if (part.BodyPart == BodyPartName.HEAD)
+                if (part.BodyPart == Sliceable.BODY_PART.HEAD)
                 {
                     _scoreManager.IncreaseHeadCount();
 

@@ -48,7 +48,7 @@ public class SplatterManager : MonoBehaviour
 
     public static void RequestSplat(Vector3 pos)
     {
-        
+        _splatRequest.Add(pos);
     }
 
     #endregion

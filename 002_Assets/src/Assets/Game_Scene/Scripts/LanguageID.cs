@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using Ixrito.Language.Texts;
+using static Ixrito.Language.Texts;
 
 public class LanguageID : MonoBehaviour
 {

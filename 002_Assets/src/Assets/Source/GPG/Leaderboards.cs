@@ -5,19 +5,23 @@ using UnityEngine;
 
 public class Leaderboards : MonoBehaviour 
 {
+	public enum LEADERBOARD { CLASSIC_MODE = 0, LEVELS_MODE = 1, ZEN_MODE = 2 }
+
 	//constants
 	static string[] _androidLeaderboardID = new string[]{
 		"YOUR_ANDROID_LEADERBOARD_ID_CLASSIC",
+		"YOUR_ANDROID_LEADERBOARD_ID_LEVELS",
 		"YOUR_ANDROID_LEADERBOARD_ID_SURGEON"
 	};
 	
 	static string[] _iosLeaderboardID = new string[]{
 		"YOUR_IOS_LEADERBOARD_ID_CLASSIC", 
+		"YOUR_IOS_LEADERBOARD_ID_LEVELS",
 		"YOUR_IOS_LEADERBOARD_ID_SURGEON"
 	};
 	
-	static List<int>[] _localScores = new List<int>[2];
-	static int _totalBoards = 2;
+	static List<int>[] _localScores = new List<int>[3];
+	static int _totalBoards = 3;
 	static int _maxScoresPerLeaderboard = 10;
 	
 	static int _version = 1;
@@ -51,8 +55,9 @@ public class Leaderboards : MonoBehaviour
 		}
 	}
 	
-	public static void SubmitScore(int leaderboard, int score)
+	public static void SubmitScore(LEADERBOARD board, int score)
 	{
+		int leaderboard = (int)board;
 		// store local
 		for(int lb = 0; lb < _totalBoards; ++lb)
 		{
