@@ -1,0 +1,94 @@
+// Each test starts as a new run of the game: fresh static state, a fresh persistentDataPath, the engine reset,
+// and what the game logs captured. Tests run one at a time, since the engine and the game keep static state.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Example;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "zsnc-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly StringWriter Log = new StringWriter();
+    readonly TextWriter _console = Console.Out;
+
+    protected Play()
+    {
+        Directory.CreateDirectory(DataPath);
+        Environment.SetEnvironmentVariable(Application.DataPathSetting, DataPath);
+        Console.SetOut(Log);
+        Engine.Reset();
+        NewRun();
+    }
+
+    // The game's statics as at a new start of the program (they live in memory only).
+    static readonly List<(FieldInfo field, object value)> Initial = new List<(FieldInfo, object)>();
+
+    static Play()
+    {
+        foreach (Type type in typeof(TheGame).Assembly.GetTypes())
+        {
+            if (type.IsGenericTypeDefinition || type.IsDefined(typeof(CompilerGeneratedAttribute), false)) continue;
+            RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsLiteral && !f.IsInitOnly) Initial.Add((f, Copy(f.GetValue(null))));
+        }
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array)
+        {
+            Array copy = (Array)array.Clone();
+            for (int i = 0; i < copy.Length; i++) copy.SetValue(Copy(array.GetValue(i)), i);
+            return copy;
+        }
+        if (value is IList list && value.GetType().IsGenericType)
+        {
+            IList copy = (IList)Activator.CreateInstance(value.GetType());
+            foreach (object item in list) copy.Add(Copy(item));
+            return copy;
+        }
+        return value;
+    }
+
+    protected static void NewRun()
+    {
+        foreach ((FieldInfo field, object value) in Initial) field.SetValue(null, Copy(value));
+    }
+
+    protected void Begin(string scene = "splash")
+    {
+        Host.Begin(scene);
+        Host.Frames(Host.FramesAfterCommand);
+    }
+
+    protected string Run(params string[] lines)
+    {
+        string output = "";
+        foreach (string line in lines) output += Host.Run(line);
+        return output;
+    }
+
+    protected static string Screen() { return Host.Show(); }
+
+    protected static bool Active(string name) { return Host.Find(name) != null; }
+
+    protected static T Find<T>(string name) where T : Component { return Host.Find(name).GetComponent<T>(); }
+
+    protected void NoErrors() { Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors)); }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Console.SetOut(_console);
+        Environment.SetEnvironmentVariable(Application.DataPathSetting, null);
+        try { Directory.Delete(DataPath, true); } catch (IOException) { }
+    }
+}
