@@ -18,6 +18,7 @@ namespace Example
             Engine.AddScene("splash", Menus.Splash);
             Engine.AddScene("selection_menu", Menus.SelectionMenu);
             Engine.AddScene("loading", Menus.Loading);
+            Engine.AddScene("game", Game.Scene);
         }
 
         public static void Begin(string scene = "splash")
@@ -93,20 +94,32 @@ namespace Example
 
         public static string Swipe(string name)
         {
-            GameObject go = Find(name);
-            if (go == null || !InView(go)) return "no object named " + name + " in view\n";
-            Vector3 centre = OnScreen(go);
+            GameObject go = FindInView(name);
+            if (go == null) return "no object named " + name + " in view\n";
+            Swipe(go);
+            return "";
+        }
+
+        // Drags the mouse across the object's centre, following it as it moves.
+        public static void Swipe(GameObject go)
+        {
             const int steps = 6;
             for (int i = 0; i <= steps; i++)
             {
                 float t = (float)i / steps * 2 - 1;
-                Input.mousePosition = centre + new Vector3(t * 120, t * 40, 0);
+                Input.mousePosition = OnScreen(go) + new Vector3(t * 30, t * 10, 0);
                 Input.SetMouseButton(true);
                 Frames(1);
             }
             Input.SetMouseButton(false);
             Frames(1);
-            return "";
+        }
+
+        public static GameObject FindInView(string name)
+        {
+            foreach (GameObject go in Engine.SceneObjects())
+                if (go.name == name && go.activeInHierarchy && InView(go)) return go;
+            return null;
         }
 
         static bool InView(GameObject go)
@@ -125,7 +138,7 @@ namespace Example
             {
                 if (!go.activeInHierarchy) continue;
                 TextMesh text = go.GetComponent<TextMesh>();
-                if (text != null && text.text.Length > 0) s.Append(go.name).Append(": ").Append(text.text.Replace("\n", " | ")).Append('\n');
+                if (text != null && text.text.Length > 0 && InView(go)) s.Append(go.name).Append(": ").Append(text.text.Replace("\n", " | ")).Append('\n');
                 UnityEngine.UI.Text ui = go.GetComponent<UnityEngine.UI.Text>();
                 if (ui != null && ui.enabled) s.Append(go.name).Append(": ").Append(ui.text).Append('\n');
                 MeshNumber number = go.GetComponent<MeshNumber>();

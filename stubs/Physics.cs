@@ -208,14 +208,15 @@ namespace UnityEngine
                     if (i == j || (bodies[j] != null && j < i) || bodies[i] == bodies[j]) continue;
                     bool overlap = min[i].x <= max[j].x && max[i].x >= min[j].x && min[i].y <= max[j].y && max[i].y >= min[j].y
                         && min[i].z <= max[j].z && max[i].z >= min[j].z;
-                    if (!overlap) continue;
-                    (Collider, Collider) pair = all[i].Id < all[j].Id ? (all[i], all[j]) : (all[j], all[i]);
+                    Collider a = all[i], b = all[j];
+                    bool trigger = a.isTrigger || b.isTrigger;
+                    if (!overlap || (!trigger && !Moving(bodies[i]) && !Moving(bodies[j]))) continue;
+                    (Collider, Collider) pair = a.Id < b.Id ? (a, b) : (b, a);
                     now.Add(pair);
                     if (_touching.Contains(pair)) continue;
-                    Collider a = all[i], b = all[j];
-                    if (a.isTrigger || b.isTrigger)
+                    if (trigger)
                         messages.Add(() => { Send(a, b, "OnTriggerEnter", b); Send(b, a, "OnTriggerEnter", a); });
-                    else if (Moving(bodies[i]) || Moving(bodies[j]))
+                    else
                         messages.Add(() => { Send(a, b, "OnCollisionEnter", new Collision(b)); Send(b, a, "OnCollisionEnter", new Collision(a)); });
                 }
             }
