@@ -470,6 +470,8 @@ namespace Example
             Set(powerUp, "_body", Body(root));
             Set(powerUp, "_collider", box);
             Set(powerUp, "_hitPrefab", Effect("PowerUpHit", "POWER UP!"));
+            Set(powerUp, "_minPush", 12.5f);
+            Set(powerUp, "_maxPush", 15f);
             return Prefab(root);
         }
 

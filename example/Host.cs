@@ -100,14 +100,18 @@ namespace Example
             return "";
         }
 
-        // Drags the mouse across the object's centre, following it as it moves.
+        // Drags the mouse across the object's centre, aiming where it will be as it moves.
         public static void Swipe(GameObject go)
         {
             const int steps = 6;
+            Vector3 last = go.transform.position;
+            Frames(1);
             for (int i = 0; i <= steps; i++)
             {
                 float t = (float)i / steps * 2 - 1;
-                Input.mousePosition = OnScreen(go) + new Vector3(t * 30, t * 10, 0);
+                Vector3 now = go.transform.position;
+                Input.mousePosition = Camera.main.WorldToScreenPoint(now + (now - last)) + new Vector3(t * 30, t * 10, 0);
+                last = now;
                 Input.SetMouseButton(true);
                 Frames(1);
             }

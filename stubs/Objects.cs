@@ -249,7 +249,6 @@ namespace UnityEngine
                 position = p;
                 rotation = r;
                 _localScale = _parent == null ? s : Divide(s, _parent.lossyScale);
-                if (gameObject.activeInHierarchy) Engine.Awaken(gameObject);
             }
         }
 

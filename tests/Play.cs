@@ -78,6 +78,48 @@ public abstract class Play : IDisposable
 
     protected static string Screen() { return Host.Show(); }
 
+    protected void StartGame(TheGame.MODE mode = TheGame.MODE.HIGHSCORE)
+    {
+        Ixrito.Language.Texts.CurrentLanguage = Ixrito.Language.Texts.LANGUAGE.ENGLISH;
+        TheGame.GameMode = mode;
+        Begin("game");
+    }
+
+    // Runs frames until the condition holds or the seconds have passed.
+    protected static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (int i = 0; i < seconds / Engine.FrameTime; i++)
+        {
+            if (condition()) return true;
+            Engine.Frame();
+        }
+        return condition();
+    }
+
+    // Waits for an object in view that moves slowly enough to aim at (a launched body near its highest point).
+    protected static GameObject WaitInView(string name, float seconds = 30)
+    {
+        Assert.True(WaitFor(() => Slow(Host.FindInView(name)), seconds), name + " never came into view");
+        return Host.FindInView(name);
+    }
+
+    static bool Slow(GameObject go)
+    {
+        if (go == null) return false;
+        Rigidbody body = go.GetComponent<Rigidbody>();
+        return body == null || (!body.isKinematic && body.velocity.magnitude < 1.5);
+    }
+
+    protected static bool Playing(string clip)
+    {
+        foreach (GameObject go in Engine.SceneObjects())
+        {
+            AudioSource source = go.GetComponent<AudioSource>();
+            if (source != null && source.clip != null && source.clip.name == clip && source.isPlaying) return true;
+        }
+        return false;
+    }
+
     protected static bool Active(string name) { return Host.Find(name) != null; }
 
     protected static T Find<T>(string name) where T : Component { return Host.Find(name).GetComponent<T>(); }

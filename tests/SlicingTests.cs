@@ -1,0 +1,39 @@
+using Example;
+using UnityEngine;
+using Xunit;
+
+public class SlicingTests : Play
+{
+    [Fact]
+    public void SwipeSlicesThePartOnceWithSlashAndSounds()
+    {
+        StartGame();
+        GameObject head = WaitInView("Bip001 Head");
+        Host.Swipe(head);
+
+        Assert.False(head.GetComponent<Collider>().enabled);
+        Assert.False(head.GetComponent<Renderer>().enabled);
+        Assert.True(Host.Find("Bip001 Head Top").GetComponent<Renderer>().enabled);
+        Assert.True(Find<Renderer>("SlashEffect").enabled);
+        Assert.True(Playing("LIMB_HIT"));
+        Assert.True(Playing("SLICE"));
+        Assert.True(ScoreManager.Score >= 101);
+        Assert.Equal(1, ZombieSlicerNinjaCraft.SliceStats.SessionStats[0]);
+
+        Host.Swipe(head);
+        Assert.Equal(1, ZombieSlicerNinjaCraft.SliceStats.SessionStats[0]);
+        NoErrors();
+    }
+
+    [Fact]
+    public void SwipeThatMissesSlicesNothing()
+    {
+        StartGame();
+        WaitInView("Bip001 Head");
+        Host.Swipe(Host.Find("Score"));
+        Assert.Equal(0, ScoreManager.Score);
+        Assert.False(Find<Renderer>("SlashEffect").enabled);
+        Assert.False(Playing("LIMB_HIT"));
+        Assert.True(Playing("SLICE"));
+    }
+}
