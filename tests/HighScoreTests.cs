@@ -1,4 +1,5 @@
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 public class HighScoreTests : Play
@@ -22,6 +23,18 @@ public class HighScoreTests : Play
         Assert.Equal(new[] { "1", "3", "10", "120", "110" }, lines[..5]);
         Assert.Equal("30", lines[12]);
         Assert.Equal("1", lines[13]);
+    }
+
+    [Fact]
+    public void GameOverSubmitsToTheClassicBoardAndTheResultShowsTheHighest()
+    {
+        Leaderboards.SubmitScore(Leaderboards.LEADERBOARD.CLASSIC_MODE, 1000);
+        NewRun();
+        StartGame();
+        Assert.True(WaitFor(() => Active("RetryMenu"), 90));
+        Assert.Contains("ResultHighScore: 1000", Screen());
+        Assert.Contains("ResultScore: 0", Screen());
+        Assert.Equal(new[] { "1", "3", "2", "1000", "0", "0", "0" }, File.ReadAllLines(Path.Combine(DataPath, "hs.dat")));
     }
 
     [Fact]
