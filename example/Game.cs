@@ -393,7 +393,7 @@ namespace Example
                     limb.AddComponent<GoldenLimb>();
                     for (int g = 0; g < 3; g++)
                     {
-                        GameObject piece = Obj("GoldPiece", limb.transform, (g - 1) * 0.3f, 0);
+                        GameObject piece = Obj("GoldPiece", limb.transform, (g - 1) * 0.8f, 0);
                         piece.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
                         piece.AddComponent<MeshRenderer>().enabled = false;
                     }

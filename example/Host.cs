@@ -126,7 +126,7 @@ namespace Example
             return null;
         }
 
-        static bool InView(GameObject go)
+        public static bool InView(GameObject go)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
             return p.z > 0 && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;

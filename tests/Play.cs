@@ -85,6 +85,13 @@ public abstract class Play : IDisposable
         Begin("game");
     }
 
+    // No more waves: only what is already launched stays in the air.
+    protected static void StopWaves()
+    {
+        Find<WaveManager>("ClassicWaves").Stop();
+        Find<WaveManager>("ZenWaves").Stop();
+    }
+
     // Runs frames until the condition holds or the seconds have passed.
     protected static bool WaitFor(Func<bool> condition, float seconds)
     {
@@ -97,10 +104,19 @@ public abstract class Play : IDisposable
     }
 
     // Waits for an object in view that moves slowly enough to aim at (a launched body near its highest point).
-    protected static GameObject WaitInView(string name, float seconds = 30)
+    protected static GameObject WaitInView(string name, float seconds = 30) { return WaitInView<Transform>(name, seconds); }
+
+    // Waits for an object in view that carries a T and moves slowly enough to aim at (a launched body near its top).
+    protected static GameObject WaitInView<T>(string name, float seconds = 30)
     {
-        Assert.True(WaitFor(() => Slow(Host.FindInView(name)), seconds), name + " never came into view");
-        return Host.FindInView(name);
+        GameObject found = null;
+        Assert.True(WaitFor(() =>
+        {
+            foreach (GameObject go in Engine.SceneObjects())
+                if (go.name == name && go.activeInHierarchy && go.GetComponent<T>() != null && Host.InView(go) && Slow(go)) found = go;
+            return found != null;
+        }, seconds), name + " never came into view");
+        return found;
     }
 
     static bool Slow(GameObject go)
