@@ -494,7 +494,7 @@ namespace Example
             string[] ends = { "_leftHand", "_rightHand", "_leftFoot", "_rightFoot" };
             foreach (string end in ends) Set(statsZombie, end, Obj("Stats" + end, zombie.transform).AddComponent<MeshRenderer>());
             Mover mover = zombie.AddComponent<Mover>();
-            Set(mover, "_targets", new[] { Obj("StatsCentre").transform, Obj("StatsHud", null, 8, 3).transform });
+            Set(mover, "_targets", new[] { Obj("StatsCentre").transform, Obj("StatsHud", null, 8, 1).transform });
             Set(statsZombie, "_mover", mover);
             zombie.SetActive(false);
 
