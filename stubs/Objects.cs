@@ -110,6 +110,7 @@ namespace UnityEngine
             Component c = (Component)Activator.CreateInstance(type);
             c.Attach(this);
             Components.Add(c);
+            Engine.Serialize(c);
             Engine.Awaken(c);
             return c;
         }
