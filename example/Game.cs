@@ -440,8 +440,7 @@ namespace Example
                 Set(fluffy, renderers[i], part.AddComponent<SkinnedMeshRenderer>());
                 part.AddComponent<FluffySlicable>();
             }
-            Set(fluffy, "_bodies", System.Array.CreateInstance(fluffy.GetType().GetField("_bodies",
-                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType.GetElementType(), 1));
+            Set(fluffy, "_bodies", System.Array.CreateInstance(Get<System.Array>(fluffy, "_bodies").GetType().GetElementType(), 1));
 
             GameObject root = Obj("Animal");
             root.layer = SpawnLayer;

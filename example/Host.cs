@@ -32,13 +32,6 @@ namespace Example
             for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Frame();
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.SceneObjects())
-                if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
-
         static Vector3 OnScreen(GameObject go)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
@@ -82,7 +75,7 @@ namespace Example
 
         public static string Click(string name)
         {
-            GameObject go = Find(name);
+            GameObject go = GameObject.Find(name);
             if (go == null) return "no active object named " + name + "\n";
             Input.mousePosition = OnScreen(go);
             Input.SetMouseButton(true);

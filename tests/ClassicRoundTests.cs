@@ -25,8 +25,8 @@ public class ClassicRoundTests : Play
 
         Assert.True(WaitFor(() => ScoreManager.Lives < 3, 30));
         Assert.Equal(0, Find<ScoreManager>("ScoreManager").Multiplier);
-        Assert.True(WaitFor(() => Host.Find("Life3").transform.localRotation.eulerAngles.y > 88, 3));
-        Assert.Equal(0, System.Math.Round(Host.Find("Life1").transform.localRotation.eulerAngles.y));
+        Assert.True(WaitFor(() => GameObject.Find("Life3").transform.localRotation.eulerAngles.y > 88, 3));
+        Assert.Equal(0, System.Math.Round(GameObject.Find("Life1").transform.localRotation.eulerAngles.y));
 
         Assert.True(WaitFor(() => ScoreManager.Lives == 0, 60));
         Assert.True(WaitFor(() => Active("GameOver"), 0.1f));

@@ -80,7 +80,7 @@ public class LevelTests : Play
         Assert.DoesNotContain("StatsPELVISCount", screen);
         Run("wait 2");
         Assert.False(Active("LevelsIntro"));
-        Assert.True(WaitFor(() => Vector3.Distance(Host.Find("StatsZombie").transform.position, new Vector3(8, 1, 0)) < 0.1f, 3));
+        Assert.True(WaitFor(() => Vector3.Distance(GameObject.Find("StatsZombie").transform.position, new Vector3(8, 1, 0)) < 0.1f, 3));
 
         GameObject head = WaitInView<Sliceable>("Bip001 Head");
         Host.Swipe(head);
@@ -123,11 +123,11 @@ public class LevelTests : Play
         Assert.True(Find<BossAI>("BossBody").enabled);
         Assert.True(Active("BossHealthBar"));
 
-        Transform body = Host.Find("BossBody").transform;
+        Transform body = GameObject.Find("BossBody").transform;
         Vector3 start = body.localPosition;
         Assert.True(WaitFor(() => Vector3.Distance(body.localPosition, start) > 0.1f && body.localRotation.eulerAngles.y != 0, 8));
 
-        GameObject hitBox = Host.Find("BossHitBox");
+        GameObject hitBox = GameObject.Find("BossHitBox");
         Host.Swipe(hitBox);
         Assert.Equal(boss.MaxHealth - 1, boss.Health);
         Assert.Equal(1, Find<ScoreManager>("ScoreManager").Multiplier);
@@ -138,7 +138,7 @@ public class LevelTests : Play
         Host.Swipe(hitBox);
         Assert.Equal(boss.MaxHealth - 1, boss.Health);
         Run("wait 1");
-        Assert.True(Host.Find("BossHealthBarFill").transform.localScale.x < 1);
+        Assert.True(GameObject.Find("BossHealthBarFill").transform.localScale.x < 1);
 
         Assert.True(WaitFor(() =>
         {

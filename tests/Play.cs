@@ -136,9 +136,9 @@ public abstract class Play : IDisposable
         return false;
     }
 
-    protected static bool Active(string name) { return Host.Find(name) != null; }
+    protected static bool Active(string name) { return GameObject.Find(name) != null; }
 
-    protected static T Find<T>(string name) where T : Component { return Host.Find(name).GetComponent<T>(); }
+    protected static T Find<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }
 
     protected void NoErrors() { Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors)); }
 

@@ -55,7 +55,7 @@ public class PowerUpTests : Play
                 Input.SetMouseButton(true);
                 Run("wait 0.1");
                 Assert.True(Active("SpinningBlade"));
-                Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(300, 200, 5)), Host.Find("SpinningBlade").transform.position);
+                Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(300, 200, 5)), GameObject.Find("SpinningBlade").transform.position);
                 Input.SetMouseButton(false);
                 Run("wait 0.1");
                 Assert.False(Active("SpinningBlade"));

@@ -13,7 +13,7 @@ public class SlicingTests : Play
 
         Assert.False(head.GetComponent<Collider>().enabled);
         Assert.False(head.GetComponent<Renderer>().enabled);
-        Assert.True(Host.Find("Bip001 Head Top").GetComponent<Renderer>().enabled);
+        Assert.True(GameObject.Find("Bip001 Head Top").GetComponent<Renderer>().enabled);
         Assert.True(Find<Renderer>("SlashEffect").enabled);
         Assert.True(Playing("LIMB_HIT"));
         Assert.True(Playing("SLICE"));
@@ -30,7 +30,7 @@ public class SlicingTests : Play
     {
         StartGame();
         WaitInView("Bip001 Head");
-        Host.Swipe(Host.Find("Score"));
+        Host.Swipe(GameObject.Find("Score"));
         Assert.Equal(0, ScoreManager.Score);
         Assert.False(Find<Renderer>("SlashEffect").enabled);
         Assert.False(Playing("LIMB_HIT"));
