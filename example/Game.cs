@@ -230,7 +230,7 @@ namespace Example
             powerUpSettings.MinAmount = powerUpSettings.MaxAmount = 1;
 
             WaveManager classic = Waves("ClassicWaves", zombies, animals, powerUps,
-                (20, false, new[] { (zombies, 1f, 2f, 3f, 1, 1) }),
+                (20, false, new[] { (zombies, 1f, 2f, 3f, 1, 1), (animals, 8f, 10f, 15f, 1, 1) }),
                 (30, false, new[] { (zombies, 0f, 1.5f, 2.5f, 1, 2), (animals, 5f, 8f, 12f, 1, 1) }),
                 (0, true, new[] { (zombies, 0f, 1f, 2f, 1, 3), (animals, 3f, 6f, 10f, 1, 1) }));
             WaveManager zen = Waves("ZenWaves", zombies, null, powerUps,
@@ -430,7 +430,7 @@ namespace Example
             GameObject ragdoll = Obj("AnimalRagdoll");
             FluffyAnimal fluffy = ragdoll.AddComponent<FluffyAnimal>();
             string[] renderers = { "_head", "_torso", "_leftArm", "_rightArm", "_leftFoot", "_rightFoot" };
-            string[] names = { "Bip001 Head", "Bip001 Spine", "Bip001 L Arm", "Bip001 R Arm", "Bip001 L Foot", "Bip001 R Foot" };
+            string[] names = { "Bip001 Head", "Bip001 Fluffy Spine", "Bip001 Fluffy L Arm", "Bip001 Fluffy R Arm", "Bip001 Fluffy L Foot", "Bip001 Fluffy R Foot" };
             float[,] place = { { 0, 0.8f }, { 0, 0.2f }, { -0.45f, 0.3f }, { 0.45f, 0.3f }, { -0.2f, -0.35f }, { 0.2f, -0.35f } };
             for (int i = 0; i < names.Length; i++)
             {

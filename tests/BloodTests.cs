@@ -11,7 +11,7 @@ public class BloodTests : Play
         StartGame();
         Material tile = Build.Get<Material>(Find<BloodBlitter>("BloodTile"), "_mat");
         Assert.Equal(Vector4.zero, tile.GetVector("_Zone1"));
-        GameObject head = WaitInView("Bip001 Head");
+        GameObject head = WaitInView<Sliceable>("Bip001 Head");
         Vector3 cut = head.transform.position;
         Host.Swipe(head);
         Run("wait 0.1");

@@ -15,7 +15,7 @@ public class ClassicRoundTests : Play
         Assert.True(WaitFor(() => Screen().Contains("CountDown1: 1"), 3));
         Assert.DoesNotContain("Bip001", Screen());
 
-        GameObject head = WaitInView("Bip001 Head", 10);
+        GameObject head = WaitInView<Sliceable>("Bip001 Head", 10);
         Host.Swipe(head);
         Assert.True(Active("HeadShot (Clone)"));
         int score = ScoreManager.Score;
@@ -56,7 +56,7 @@ public class ClassicRoundTests : Play
         StartGame();
         ScoreManager manager = Find<ScoreManager>("ScoreManager");
         Build.Set(manager, "_nextPowerUp", 1);
-        GameObject head = WaitInView("Bip001 Head");
+        GameObject head = WaitInView<Sliceable>("Bip001 Head");
         Sliceable[] parts = head.transform.parent.GetComponentsInChildren<Sliceable>();
         Assert.Equal(11, parts.Length);
         Assert.True(WaitFor(() =>
@@ -76,7 +76,7 @@ public class ClassicRoundTests : Play
     public void PauseMenuFreezesAndItsButtonsWork()
     {
         StartGame();
-        GameObject head = WaitInView("Bip001 Head");
+        GameObject head = WaitInView<Sliceable>("Bip001 Head");
         Run("click Pause");
         Assert.True(Active("PauseMenu"));
         Assert.Equal(0, Time.timeScale);

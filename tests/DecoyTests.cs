@@ -10,7 +10,7 @@ public class DecoyTests : Play
         StartGame();
         Find<ScoreManager>("ScoreManager").Multiplier = 3;
         Find<SpawnerManager>("AnimalSpawners").Spawn(1);
-        GameObject animal = WaitInView<FluffySlicable>("Bip001 Spine", 5);
+        GameObject animal = WaitInView<FluffySlicable>("Bip001 Fluffy Spine", 5);
         Host.Swipe(animal);
         Assert.True(Playing("ANIMAL_HIT"));
         Assert.True(Active("AnimalHit (Clone)"));
@@ -25,7 +25,7 @@ public class DecoyTests : Play
     {
         StartGame();
         Find<SpawnerManager>("AnimalSpawners").Spawn(1);
-        GameObject animal = WaitInView<FluffySlicable>("Bip001 Spine", 5);
+        GameObject animal = WaitInView<FluffySlicable>("Bip001 Fluffy Spine", 5);
         SpawnFluffyAnimal root = animal.transform.parent.parent.GetComponent<SpawnFluffyAnimal>();
         Assert.True(WaitFor(() => root.IsSleeping(), 10));
         Assert.Equal(3, ScoreManager.Lives);

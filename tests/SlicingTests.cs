@@ -8,7 +8,7 @@ public class SlicingTests : Play
     public void SwipeSlicesThePartOnceWithSlashAndSounds()
     {
         StartGame();
-        GameObject head = WaitInView("Bip001 Head");
+        GameObject head = WaitInView<Sliceable>("Bip001 Head");
         Host.Swipe(head);
 
         Assert.False(head.GetComponent<Collider>().enabled);
@@ -29,7 +29,7 @@ public class SlicingTests : Play
     public void SwipeThatMissesSlicesNothing()
     {
         StartGame();
-        WaitInView("Bip001 Head");
+        WaitInView<Sliceable>("Bip001 Head");
         Host.Swipe(GameObject.Find("Score"));
         Assert.Equal(0, ScoreManager.Score);
         Assert.False(Find<Renderer>("SlashEffect").enabled);
