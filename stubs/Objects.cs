@@ -219,8 +219,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
         public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
-        public int childCount { get { return Children.Count; } }
-        public Transform GetChild(int index) { return Children[index]; }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
 
         public Vector3 position
