@@ -52,7 +52,8 @@ namespace Example
             switch (command)
             {
                 case "wait":
-                    Engine.RunSeconds(float.Parse(argument, CultureInfo.InvariantCulture));
+                    if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds)) return "wait takes seconds\n";
+                    Engine.RunSeconds(seconds);
                     return "";
                 case "click":
                     output = Click(argument);
