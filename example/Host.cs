@@ -27,11 +27,6 @@ namespace Example
             Engine.Start(scene);
         }
 
-        public static void Frames(int count)
-        {
-            for (int i = 0; i < count && !Engine.QuitRequested; i++) Engine.Frame();
-        }
-
         static Vector3 OnScreen(GameObject go)
         {
             Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
@@ -70,7 +65,7 @@ namespace Example
                 default:
                     return "unknown command: " + command + "\n";
             }
-            Frames(FramesAfterCommand);
+            Engine.Frames(FramesAfterCommand);
             return output;
         }
 
@@ -80,9 +75,9 @@ namespace Example
             if (go == null) return "no active object named " + name + "\n";
             Input.mousePosition = OnScreen(go);
             Input.SetMouseButton(true);
-            Frames(1);
+            Engine.Frames(1);
             Input.SetMouseButton(false);
-            Frames(1);
+            Engine.Frames(1);
             return "";
         }
 
@@ -99,7 +94,7 @@ namespace Example
         {
             const int steps = 6;
             Vector3 last = go.transform.position;
-            Frames(1);
+            Engine.Frames(1);
             for (int i = 0; i <= steps; i++)
             {
                 float t = (float)i / steps * 2 - 1;
@@ -107,10 +102,10 @@ namespace Example
                 Input.mousePosition = Camera.main.WorldToScreenPoint(now + (now - last)) + new Vector3(t * 30, t * 10, 0);
                 last = now;
                 Input.SetMouseButton(true);
-                Frames(1);
+                Engine.Frames(1);
             }
             Input.SetMouseButton(false);
-            Frames(1);
+            Engine.Frames(1);
         }
 
         public static GameObject FindInView(string name)

@@ -9,7 +9,7 @@ namespace Example
         public static void Main()
         {
             Host.Begin();
-            Host.Frames(Host.FramesAfterCommand);
+            Engine.Frames(Host.FramesAfterCommand);
             string line;
             while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
                 Console.Write(Host.Run(line));

@@ -12,7 +12,7 @@ public class ComponentTests : Play
     {
         Engine.AddScene("components", build);
         Engine.Start("components");
-        Host.Frames(2);
+        Engine.Frames(2);
     }
 
     [Theory]
@@ -52,7 +52,7 @@ public class ComponentTests : Play
 
         Camera.main.fieldOfView = 90;
         UnityEngine.Screen.SetResolution(1000, 1000, true);
-        Host.Frames(1);
+        Engine.Frames(1);
         Assert.Equal(45, right.rotation.eulerAngles.y, 2);
         Assert.Equal(45, bottom.rotation.eulerAngles.x, 2);
     }
@@ -94,7 +94,7 @@ public class ComponentTests : Play
         Assert.Equal(new[] { -0.6f, 0f, 0.6f }, centre.GetComponentsInChildren<MeshFilter>().Take(3).Select(f => (float)Math.Round(f.transform.localPosition.x, 3)));
 
         centre.SetNumber(7);
-        Host.Frames(1);
+        Engine.Frames(1);
         Assert.Equal("7", Host.Digits(centre.gameObject));
     }
 

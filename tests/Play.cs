@@ -66,7 +66,7 @@ public abstract class Play : IDisposable
     protected void Begin(string scene = "splash")
     {
         Host.Begin(scene);
-        Host.Frames(Host.FramesAfterCommand);
+        Engine.Frames(Host.FramesAfterCommand);
     }
 
     protected string Run(params string[] lines)
@@ -119,7 +119,7 @@ public abstract class Play : IDisposable
         return found;
     }
 
-    static bool Slow(GameObject go)
+    protected static bool Slow(GameObject go)
     {
         if (go == null) return false;
         Rigidbody body = go.GetComponent<Rigidbody>();

@@ -12,7 +12,7 @@ public class PowerUpTests : Play
         {
             if (Host.FindInView("PowerUp (Clone)") == null) launcher.Spawn(1);
             powerUp = Host.FindInView("PowerUp (Clone)");
-            return powerUp != null && powerUp.GetComponent<Rigidbody>().velocity.magnitude < 1.5f;
+            return Slow(powerUp);
         }, 8));
         return powerUp;
     }
