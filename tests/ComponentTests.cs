@@ -16,9 +16,9 @@ public class ComponentTests : Play
     }
 
     [Theory]
-    [InlineData(1280, 720, 4, 3, 0, 1)]
-    [InlineData(1024, 768, 16, 9, 0.125f, 0.75f)]
-    public void AspectRatioLockerLetterboxesANarrowerScreenOnly(int width, int height, int wantedWidth, int wantedHeight, float y, float h)
+    [InlineData(1280, 720, 4, 3, 0.125f, 0, 0.75f, 1)]
+    [InlineData(1024, 768, 16, 9, 0, 0.125f, 1, 0.75f)]
+    public void AspectRatioLockerPillarboxesAWiderScreenAndLetterboxesANarrowerOne(int width, int height, int wantedWidth, int wantedHeight, float x, float y, float w, float h)
     {
         UnityEngine.Screen.SetResolution(width, height, true);
         Scene(() =>
@@ -28,7 +28,48 @@ public class ComponentTests : Play
             locker.DesiredAspectWidth = wantedWidth;
             locker.DesiredAspectHeight = wantedHeight;
         });
-        Assert.Equal(new Rect(0, y, 1, h), Camera.main.rect);
+        Assert.Equal(new Rect(x, y, w, h), Camera.main.rect);
+    }
+
+    [Fact]
+    public void PlatformHiderLeavesShownWhatAnotherPlatformHides()
+    {
+        Renderer renderer = null;
+        Collider collider = null;
+        Scene(() =>
+        {
+            GameObject go = Obj("AndroidOnly");
+            PlatformHider hider = go.AddComponent<PlatformHider>();
+            hider.Renderers = new Renderer[] { renderer = go.AddComponent<MeshRenderer>() };
+            hider.Colliders = new Collider[] { collider = Box(go, 1, 1) };
+            hider.Android = false;
+        });
+        Assert.True(renderer.enabled);
+        Assert.True(collider.enabled);
+    }
+
+    [Fact]
+    public void AutomaticSpawnerWaitsTheSpawnIntervalItWasSet()
+    {
+        ObjectSpawner spawner = null;
+        Scene(() =>
+        {
+            spawner = Obj("Spawner").AddComponent<ObjectSpawner>();
+            GameObject thing = Obj("Thing");
+            thing.AddComponent<SpawnableObject>();
+            spawner._prefab = Engine.Prefab(thing);
+            spawner._maxObjects = 3;
+            spawner.ManualMode = false;
+            spawner.IgnoreInTheWay = true;
+        });
+        spawner.Go();
+        Engine.Frames(1);
+        spawner.IncreaseSpawnInterval(1);
+        Func<int> awake = () => spawner.GetComponentsInChildren<SpawnableObject>().Count(o => !o.IsSleeping());
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(1, awake());
+        Engine.RunSeconds(0.6f);
+        Assert.Equal(2, awake());
     }
 
     [Fact]

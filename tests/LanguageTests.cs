@@ -1,3 +1,4 @@
+using System;
 using Ixrito.Language;
 using UnityEngine;
 using Xunit;
@@ -15,6 +16,17 @@ public class LanguageTests : Play
         Engine.Reset();
         NewRun();
         Assert.Equal(Texts.LANGUAGE.SPANISH, Texts.CurrentLanguage);
+    }
+
+    [Fact]
+    public void EveryLanguageNamesNormalApartFromStart()
+    {
+        foreach (Texts.LANGUAGE language in Enum.GetValues(typeof(Texts.LANGUAGE)))
+        {
+            if (language == Texts.LANGUAGE.NONE) continue;
+            Texts.CurrentLanguage = language;
+            Assert.NotEqual(Texts.Get(Texts.TEXTS.START), Texts.Get(Texts.TEXTS.NORMAL));
+        }
     }
 
     [Fact]

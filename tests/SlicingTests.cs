@@ -1,3 +1,4 @@
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -35,5 +36,27 @@ public class SlicingTests : Play
         Assert.False(Find<Renderer>("SlashEffect").enabled);
         Assert.False(Playing("LIMB_HIT"));
         Assert.True(Playing("SLICE"));
+    }
+
+    [Fact]
+    public void AZombieWokenAgainCountsEachPartOffScreenOnce()
+    {
+        StartGame();
+        StopWaves();
+        SpawnZombie zombie = Engine.SceneObjects().Select(go => go.GetComponent<SpawnZombie>()).First(z => z != null && z.IsSleeping());
+        Build.Obj("KeptPart", zombie.transform).AddComponent<Sliceable>();
+        zombie.WakeUp();
+        Engine.Frames(3);
+        zombie.Die();
+        Engine.Frames(2);
+        zombie.WakeUp();
+        Engine.Frames(3);
+        int lives = ScoreManager.Lives;
+
+        Sliceable[] parts = zombie.GetComponentsInChildren<Sliceable>();
+        for (int i = 0; i < parts.Length - 1; i++) parts[i].GoneOffScreen();
+        Engine.Frames(2);
+        Assert.False(zombie.IsSleeping());
+        Assert.Equal(lives, ScoreManager.Lives);
     }
 }

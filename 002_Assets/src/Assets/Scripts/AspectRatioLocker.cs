@@ -44,7 +44,7 @@ public class AspectRatioLocker : MonoBehaviour {
             }
             else
             {
-                _camera.rect = new Rect(0, 0, 1.0f, 1.0f);
+                _camera.rect = new Rect((1.0f - scalewidth) / 2.0f, 0, scalewidth, 1.0f);
             }
         }
 

@@ -123,7 +123,7 @@ public class ObjectSpawner : MonoBehaviour {
                 else if (Time.timeSinceLevelLoad > _timeToSpawn && SpawnObject())
 				{
 					_state = STATE.COOLING_DOWN;
-					_timeToSpawn = Time.timeSinceLevelLoad + UnityEngine.Random.Range(MinSpawnInterval, MaxSpawnInterval);
+					_timeToSpawn = Time.timeSinceLevelLoad + _spawnInterval;
 				}
 
 				break;

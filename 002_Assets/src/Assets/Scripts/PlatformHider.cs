@@ -14,7 +14,13 @@ public class PlatformHider : MonoBehaviour
 	{
 		bool enable = false;
 
-		enable = !Android;
+		switch (Application.platform)
+		{
+			case RuntimePlatform.Android: enable = !Android; break;
+			case RuntimePlatform.IPhonePlayer: enable = !IOS; break;
+			case RuntimePlatform.WP8Player: enable = !WindowsPhone; break;
+			case RuntimePlatform.WindowsWebPlayer: case RuntimePlatform.OSXWebPlayer: enable = !WebPlayer; break;
+		}
 
 		if(enable)
 		{

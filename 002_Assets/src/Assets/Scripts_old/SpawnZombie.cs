@@ -156,6 +156,8 @@ public class SpawnZombie : SpawnableRagdoll
 			for (int i = 0; i < _parts.Length; ++i)
 			{
 				_parts[i].OnSliced -= OnSlice;
+				_parts[i].OnHitFloor -= OnHitFloor;
+				_parts[i].OnOffScreen -= OnOffScreen;
 			}
 		}
 

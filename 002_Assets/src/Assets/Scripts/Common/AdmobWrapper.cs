@@ -12,6 +12,7 @@ public class AdmobWrapper : AdWrapperBase
     private bool                _show;
     private bool                _adLoaded;
     private bool                _adFailed;
+    private bool                _adClosed;
     private InterstitialAd      _interstitial;
 
     private string      _androidID = "YOUR_ANDROID_INTERSTITIAL_AD_UNIT_ID";
@@ -46,6 +47,7 @@ public class AdmobWrapper : AdWrapperBase
     {
         _adLoaded = false;
         _adFailed = false;
+        _adClosed = false;
     }
 
     private void OnDestroy()
@@ -100,8 +102,11 @@ public class AdmobWrapper : AdWrapperBase
 
             case STATE.SHOWING:
             {
-                Done();
-                _state = STATE.IDLE;
+                if ( _adClosed )
+                {
+                    Done();
+                    _state = STATE.IDLE;
+                }
             }
             break;
         }
@@ -175,6 +180,7 @@ public class AdmobWrapper : AdWrapperBase
     }
     private void HandleOnAdClosed( object sender, EventArgs args )
     {
+        _adClosed = true;
     }
     private void HandleOnAdLeavingApplication( object sender, EventArgs args )
     {

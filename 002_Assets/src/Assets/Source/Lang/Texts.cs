@@ -335,7 +335,7 @@ namespace Ixrito.Language
 				"NORMAL",
 				"NORMAAL",
 				"NORMALE",
-				"開始",
+				"普通",
 				"NORMAL"
 			}, 
 			
