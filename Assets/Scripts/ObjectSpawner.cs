@@ -193,7 +193,7 @@ public class ObjectSpawner : MonoBehaviour {
 
 		for (int i = 0; i < _maxObjects; ++i)
 		{
-			GameObject obj = (GameObject)Instantiate(_prefab, gameObject.transform.position, gameObject.transform.rotation);
+			GameObject obj = Instantiate(_prefab, gameObject.transform.position, gameObject.transform.rotation);
 			obj.transform.parent = transform;
 	
 			_pool[i] = obj.GetComponent<SpawnableObject>();

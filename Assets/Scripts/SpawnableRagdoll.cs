@@ -65,7 +65,7 @@ public class SpawnableRagdoll : SpawnableObject
         _enableRagdoll = false;
         KillRagdoll();
 
-        _ragdollInstance = ((GameObject)Instantiate(_ragdollPrefab, transform.position, transform.rotation));
+        _ragdollInstance = Instantiate(_ragdollPrefab, transform.position, transform.rotation);
         _ragdollInstance.transform.parent = transform;
         _body.isKinematic = false;
         _body.useGravity = true;

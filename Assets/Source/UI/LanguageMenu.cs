@@ -178,7 +178,7 @@ public class LanguageMenu : MonoBehaviour
 	private void OnButtonUp(Ixrito.Language.Texts.LANGUAGE lang)
 	{
 		
-		switch((Ixrito.Language.Texts.LANGUAGE)lang)
+		switch(lang)
 		{
 		case Ixrito.Language.Texts.LANGUAGE.DUTCH:
 			Ixrito.Language.Texts.CurrentLanguage = Ixrito.Language.Texts.LANGUAGE.DUTCH;

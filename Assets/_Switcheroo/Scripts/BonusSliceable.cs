@@ -82,7 +82,7 @@ public class BonusSliceable : MonoBehaviour, Ixrito.RightSlice.ISliceable
 
                     if (_scoreManager.Multiplier > 0)
                     {
-                        FloatTo fillArc = ((GameObject)Instantiate(HitPrefab, transform.position, Quaternion.identity)).GetComponentInChildren<FloatTo>();
+                        FloatTo fillArc = Instantiate(HitPrefab, transform.position, Quaternion.identity).GetComponentInChildren<FloatTo>();
                         fillArc._target = _scoreManager.GoldLimbMultiplierTargetPos.transform.position;
                         _scoreManager.DoubleMultiplier();
                     }
