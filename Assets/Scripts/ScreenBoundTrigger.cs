@@ -18,29 +18,27 @@ public class ScreenBoundTrigger : MonoBehaviour {
 
 	void OnTriggerExit(Collider other) {
 
-		Sliceable live = null;
-		live = other.GetComponent<Sliceable>();
-		if ((live != null) && ExitFirst) {
-			live.PassedThroughBoundsTrigger = true;
+		Sliceable sliceable = other.GetComponent<Sliceable>();
+		if ((sliceable != null) && ExitFirst) {
+			sliceable.PassedThroughBoundsTrigger = true;
 		}
 	}
 
 	void OnTriggerEnter(Collider other) {
 
-		Sliceable live = null;
-		live = other.GetComponent<Sliceable>();
-		if (live != null) {
+		Sliceable sliceable = other.GetComponent<Sliceable>();
+		if (sliceable != null) {
 			if (ExitFirst) {
-				if (live.PassedThroughBoundsTrigger) {
+				if (sliceable.PassedThroughBoundsTrigger) {
 					// don't count bones against the bonus so it doesn't penalize getting the bones from super slices!
-					if (!live.IsBone) {
+					if (!sliceable.IsBone) {
 						_scoreManager.ResetMultiplier();
-						live.GoneOffScreen();
+						sliceable.GoneOffScreen();
 					}
 				} 
-			} else if (!live.IsBone) {
+			} else if (!sliceable.IsBone) {
 				_scoreManager.ResetMultiplier();
-				live.GoneOffScreen();
+				sliceable.GoneOffScreen();
 			}
 		}
 

@@ -168,7 +168,7 @@ public class Boss : MonoBehaviour
             _scoreManager.IncreaseMultiplier();
             score = 10 * _scoreManager.Multiplier;
 
-            num = GameObject.Instantiate( _scorePrefab, _head.position, Quaternion.identity ); ;
+            num = GameObject.Instantiate( _scorePrefab, _head.position, Quaternion.identity );
 
             num.GetComponent<FloatTo>()._target = _scoreManager.ScoreTargetPos.position;
             num.SetNumber( score );

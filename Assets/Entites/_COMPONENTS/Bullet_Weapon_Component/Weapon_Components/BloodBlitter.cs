@@ -120,8 +120,7 @@ namespace Ixrito.PixelBlood
 						zones.w = splat.y + _splatWidth;
 					}
 
-					Vector4 result = zones;
-					_mat.SetVector(_zoneID[i], result);
+					_mat.SetVector(_zoneID[i], zones);
 				}
 
 				_mat.SetColor(_colorID, _color);
