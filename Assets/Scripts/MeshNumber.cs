@@ -37,7 +37,7 @@ public class MeshNumber : MonoBehaviour
     private AXIS _translationAxis;
 
     private GameObject[] _digits;
-    private MeshFilter[] _sprites;
+    private MeshFilter[] _meshFilters;
 
     [SerializeField]
     private int _value;
@@ -48,13 +48,13 @@ public class MeshNumber : MonoBehaviour
     private void Start()
     {
         _digits = new GameObject[MaxDigits];
-        _sprites = new MeshFilter[MaxDigits];
+        _meshFilters = new MeshFilter[MaxDigits];
 
         for (int i = 0; i < MaxDigits; i++)
         {
             _digits[i] = new GameObject("" + i);
             _digits[i].layer = gameObject.layer;
-            _sprites[i] = _digits[i].AddComponent<MeshFilter>();
+            _meshFilters[i] = _digits[i].AddComponent<MeshFilter>();
             MeshRenderer renderer = _digits[i].AddComponent<MeshRenderer>();
             renderer.sharedMaterial = Material;
             _digits[i].transform.position = transform.position;
@@ -88,11 +88,11 @@ public class MeshNumber : MonoBehaviour
             {
                 if (Prefix != null && i == 0) // assumes only 1st position is universal prefix
                 {
-                    _sprites[i].mesh = _sprites[i].sharedMesh = Prefix;
+                    _meshFilters[i].mesh = _meshFilters[i].sharedMesh = Prefix;
                 }
                 else
                 {
-                    _sprites[i].sharedMesh = Numbers[digits[j] - '0'];
+                    _meshFilters[i].sharedMesh = Numbers[digits[j] - '0'];
                     j++;
                 }
 
@@ -102,15 +102,15 @@ public class MeshNumber : MonoBehaviour
                 {
                     case AXIS.X:
                         _digits[i].transform.Translate(dist * Scale.x, 0f, 0f);
-                        delta = _sprites[i].sharedMesh.bounds.size.x + Spacing;
+                        delta = _meshFilters[i].sharedMesh.bounds.size.x + Spacing;
                         break;
                     case AXIS.Y:
                         _digits[i].transform.Translate(0f, dist * Scale.y, 0f);
-                        delta = _sprites[i].sharedMesh.bounds.size.y + Spacing;
+                        delta = _meshFilters[i].sharedMesh.bounds.size.y + Spacing;
                         break;
                     case AXIS.Z:
                         _digits[i].transform.Translate(0f, 0f, dist * Scale.z);
-                        delta = _sprites[i].sharedMesh.bounds.size.z + Spacing;
+                        delta = _meshFilters[i].sharedMesh.bounds.size.z + Spacing;
                         break;
                 }
 
@@ -126,7 +126,7 @@ public class MeshNumber : MonoBehaviour
             }
             else
             {
-                _sprites[i].sharedMesh = null;
+                _meshFilters[i].sharedMesh = null;
             }
         }
 

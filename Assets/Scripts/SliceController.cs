@@ -28,7 +28,7 @@ public class SliceController : Slicer {
 	private STATE _state = STATE.BLADE_HIDDEN;
 
 
-	private void Slized(ISliceable target, Vector3 start, Vector3 end) {
+	private void HandleOnSliced(ISliceable target, Vector3 start, Vector3 end) {
 		if (_nudge != null) {
 			if (ZombieSlicerNinjaCraft.LevelManager.IsBossLevel) {
 				_nudge.Push(-(end-start)*1000f);
@@ -42,7 +42,7 @@ public class SliceController : Slicer {
 	}
 
 	void OnDestroy() {
-		OnSliced -= Slized;
+		OnSliced -= HandleOnSliced;
 	}
 
 	void Start () {
@@ -50,7 +50,7 @@ public class SliceController : Slicer {
 
 		Initialize();
 
-		OnSliced += Slized;
+		OnSliced += HandleOnSliced;
 	}
 	
 	// Update is called once per frame

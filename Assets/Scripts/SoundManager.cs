@@ -50,9 +50,9 @@ public class SoundManager : MonoBehaviour {
 				_groupSourceIndex[i] = 0;
 				_sourceGroup[i] = new AudioSource[GroupSize];
 				for (int j = 0;j < GroupSize;j++) {
-					GameObject _dog = new GameObject("Group" + i + " - " + j);
-					_dog.transform.parent = this.transform;
-					_sourceGroup[i][j] = _dog.AddComponent<AudioSource>();
+					GameObject sourceObject = new GameObject("Group" + i + " - " + j);
+					sourceObject.transform.parent = this.transform;
+					_sourceGroup[i][j] = sourceObject.AddComponent<AudioSource>();
 					_sourceGroup[i][j].playOnAwake = false;
 				}
 			}

@@ -135,10 +135,10 @@ namespace Ixrito.Language
 					{
 						string s = "LanguageFirstTime." + _currentLanguage.ToString() + "." + value.ToString();
 						
-						System.Collections.Generic.Dictionary<string, object> set0 = new System.Collections.Generic.Dictionary<string, object>();
-			            set0.Add("firstTime", 1);
+						System.Collections.Generic.Dictionary<string, object> eventData = new System.Collections.Generic.Dictionary<string, object>();
+			            eventData.Add("firstTime", 1);
 
-						UnityEngine.Analytics.Analytics.CustomEvent(s, set0);
+						UnityEngine.Analytics.Analytics.CustomEvent(s, eventData);
 
 					}
 					
@@ -146,10 +146,10 @@ namespace Ixrito.Language
 					{
 						string s = "Language." + _currentLanguage.ToString() + "." + value.ToString();
 												
-						System.Collections.Generic.Dictionary<string, object> set0 = new System.Collections.Generic.Dictionary<string, object>();
-			            set0.Add("firstTime", 0);
+						System.Collections.Generic.Dictionary<string, object> eventData = new System.Collections.Generic.Dictionary<string, object>();
+			            eventData.Add("firstTime", 0);
 
-						UnityEngine.Analytics.Analytics.CustomEvent(s, set0);
+						UnityEngine.Analytics.Analytics.CustomEvent(s, eventData);
 					}
 					
 					

@@ -413,15 +413,15 @@ namespace Ixrito.RightSlice
                 Sort (ref start, ref _raycastBuffer, hitCount);
 
                 for (var i = 0; i < hitCount; ++i) {
-                    var renderable = _raycastBuffer [i].collider.gameObject.GetComponent<ISliceable> ();
-                    if (renderable != null) {
-                        if (!InIgnoreList (renderable)) {
+                    var sliceable = _raycastBuffer [i].collider.gameObject.GetComponent<ISliceable> ();
+                    if (sliceable != null) {
+                        if (!InIgnoreList (sliceable)) {
                             if (_ignoreListTail < _ignoreList.Length - 1) {
                                 _ignoreListTail++;
-                                _ignoreList [_ignoreListTail] = renderable;
+                                _ignoreList [_ignoreListTail] = sliceable;
                             }
 
-                            renderable.Slice (
+                            sliceable.Slice (
                                 _directionStartNear, 
                                 _directionEndNear, 
                                 _directionStartFar,
@@ -429,7 +429,7 @@ namespace Ixrito.RightSlice
                             );
 
                             if (OnSliced != null) {
-                                OnSliced (renderable, _directionStartFar, _directionEndFar);
+                                OnSliced (sliceable, _directionStartFar, _directionEndFar);
                             }
 
                             sliceMade = true;

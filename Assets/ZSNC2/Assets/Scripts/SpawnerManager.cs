@@ -86,8 +86,8 @@ public class SpawnerManager : MonoBehaviour {
 	
 	private void Spawn()
 	{
-		var flag = _random.Value();
-		_spawners[flag].Spawn();
+		var spawner = _random.Value();
+		_spawners[spawner].Spawn();
 		SoundManager.Play(SoundManager.SOUND.LAUNCH);
 	}
 	
