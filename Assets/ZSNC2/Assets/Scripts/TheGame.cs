@@ -413,13 +413,13 @@ public class TheGame : MonoBehaviour {
 				_quit = false;
 				if (GameMode == MODE.HIGHSCORE) {
 					Leaderboards.SubmitScore(Leaderboards.LEADERBOARD.CLASSIC_MODE, ScoreManager.Score);
-					_scoreManager.SetResults(0);
+					_scoreManager.SetResults((int)Leaderboards.LEADERBOARD.CLASSIC_MODE);
 				} else if (GameMode == MODE.SURGEON) {
 					Leaderboards.SubmitScore(Leaderboards.LEADERBOARD.ZEN_MODE, ScoreManager.Score);
-					_scoreManager.SetResults(2);
+					_scoreManager.SetResults((int)Leaderboards.LEADERBOARD.ZEN_MODE);
 				} else if (GameMode == MODE.LEVELS) {
 					Leaderboards.SubmitScore(Leaderboards.LEADERBOARD.LEVELS_MODE, ScoreManager.Score);
-					_scoreManager.SetResults(1);
+					_scoreManager.SetResults((int)Leaderboards.LEADERBOARD.LEVELS_MODE);
 				}
 				_retryMenu.SetActive(true);
 				ChangeState(STATE.SHOWING_RETRY_MENU);

@@ -71,7 +71,7 @@ public class UINumber : MonoBehaviour
 				if ((Prefix != null) && (i == 0)) {
 					_sprites[i].sprite = Prefix;
 				} else {
-					_sprites[i].sprite = Numbers[number[digit]-48];
+					_sprites[i].sprite = Numbers[number[digit]-'0'];
 					digit++;
 				}
 				_digits[i].transform.localPosition = Vector3.zero;

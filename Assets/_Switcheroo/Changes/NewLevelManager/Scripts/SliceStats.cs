@@ -26,7 +26,7 @@ namespace ZombieSlicerNinjaCraft
 
         public static void ResetSessionStats()
         {
-            for (int i = 0; i < 11; i++)
+            for (int i = 0; i < SessionStats.Length; i++)
             {
                 SessionStats[i] = 0;
             }
