@@ -80,4 +80,18 @@ public class PowerUpTests : Play
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(0.05f, Find<SliceController>("Slicer").Radius);
     }
+
+    [Fact]
+    public void ALaunchAskedForWhileItsSpotIsBlockedComesWhenTheSpotIsFree()
+    {
+        StartGame();
+        StopWaves();
+        Run("wait 3");
+        GameObject block = Build.Obj("Block", null, 0, -7.5f);
+        Build.Box(block, 5, 2, 2);
+        Find<SpawnerManager>("PowerUpSpawners").Spawn(1);
+        Run("wait 1");
+        Object.Destroy(block);
+        Assert.NotNull(WaitInView("PowerUp (Clone)", 3));
+    }
 }

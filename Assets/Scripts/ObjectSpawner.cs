@@ -115,9 +115,10 @@ public class ObjectSpawner : MonoBehaviour {
                     if (_spawnRequests.Count > 0 && Time.timeSinceLevelLoad >= _timeToHandleNextSpawnRequest)
                     {
                         _timeToHandleNextSpawnRequest = Time.timeSinceLevelLoad + _timeBetweenSpawnRequests;
-                        _spawnRequests.RemoveAt(_spawnRequests.Count - 1);
-
-                        SpawnObject();
+                        if (SpawnObject())
+                        {
+                            _spawnRequests.RemoveAt(_spawnRequests.Count - 1);
+                        }
                     }
                 }
                 else if (Time.timeSinceLevelLoad > _timeToSpawn && SpawnObject())
