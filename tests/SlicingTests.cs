@@ -59,4 +59,17 @@ public class SlicingTests : Play
         Assert.False(zombie.IsSleeping());
         Assert.Equal(lives, ScoreManager.Lives);
     }
+
+    [Fact]
+    public void AZombieToldToDieWhileWakingUpSleeps()
+    {
+        StartGame();
+        StopWaves();
+        SpawnZombie zombie = Engine.SceneObjects().Select(go => go.GetComponent<SpawnZombie>()).First(z => z != null && z.IsSleeping());
+        zombie.WakeUp();
+        Engine.Frame();
+        zombie.Die();
+        Engine.Frames(3);
+        Assert.True(zombie.IsSleeping());
+    }
 }

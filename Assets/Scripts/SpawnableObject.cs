@@ -156,6 +156,10 @@ public class SpawnableObject : MonoBehaviour
                 clearEvents = false;
                 break;
 
+            case STATE.WAKING_UP:
+                clearEvents = false;
+                break;
+
             case STATE.PAUSED:
                 clearEvents = false;
                 break;
