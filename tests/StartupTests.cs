@@ -20,14 +20,15 @@ public class StartupTests : Play
     }
 
     [Fact]
-    public void LoginAsksGooglePlayAndRemembersToSignInNextTime()
+    public void LoginAsksGooglePlayOnceAndOnlyASignInMakesItSignInNextTime()
     {
         Begin();
         Run("wait 1.1", "click Login", "wait 0.2");
         Assert.Equal("selection_menu", Engine.CurrentScene);
         Assert.Contains("sign-in refused", Log.ToString());
-        Assert.True(Authenticate.AutoLogin);
+        Assert.False(Authenticate.AutoLogin);
 
+        Authenticate.AutoLogin = true;
         Engine.Reset();
         NewRun();
         Begin();
@@ -35,5 +36,7 @@ public class StartupTests : Play
         Assert.False(Active("Login"));
         Run("wait 0.2");
         Assert.Equal("selection_menu", Engine.CurrentScene);
+        Assert.Equal(2, Log.ToString().Split("sign-in refused").Length - 1);
+        Assert.False(Authenticate.AutoLogin);
     }
 }

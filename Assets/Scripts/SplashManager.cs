@@ -59,7 +59,7 @@ public class SplashManager : MonoBehaviour {
 						_skpButton.gameObject.SetActive(false);
 						_authDone = false;
 						_auth.Go();
-						_state = STATE.STARTING_AUTHENTICATION;
+						_state = STATE.AUTHENTICATING;
 					} else {
 						_skpButton.gameObject.SetActive(true);
 						_loginButton.gameObject.SetActive(true);

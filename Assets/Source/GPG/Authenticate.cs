@@ -25,7 +25,7 @@ public class Authenticate : MonoBehaviour
 	//events
 	private void Authenticated(bool authenticated)
 	{ 
-		AutoLogin = true;
+		AutoLogin = authenticated;
 		_done = true;
 	}
 	
