@@ -11,6 +11,7 @@ public class BloodTests : Play
         StartGame();
         Material tile = Build.Get<Material>(Find<BloodBlitter>("BloodTile"), "_mat");
         Assert.Equal(Vector4.zero, tile.GetVector("_Zone1"));
+        Object.FindObjectOfType<SplatPool>().OffsetZ = 1;
         GameObject head = WaitInView<Sliceable>("Bip001 Head");
         Vector3 cut = head.transform.position;
         Host.Swipe(head);
@@ -22,6 +23,7 @@ public class BloodTests : Play
         Assert.NotNull(shown);
         Vector3 at = shown.transform.position;
         Assert.True(Vector3.Distance(new Vector3(cut.x, cut.y, 0), new Vector3(at.x, at.y, 0)) < 1);
+        Assert.Equal(cut.z + 1, at.z, 3);
         Run("wait 1");
         Assert.True(shown.transform.position.y < at.y);
 

@@ -95,7 +95,7 @@ public class SplatPool : MonoBehaviour
             Vector3 pos = _splatRequest[0];
             pos.x += UnityEngine.Random.Range(-RandomPosRadius, RandomPosRadius);
             pos.y += UnityEngine.Random.Range(-RandomPosRadius, RandomPosRadius);
-            pos.y += OffsetZ;
+            pos.z += OffsetZ;
 
             float scale = UnityEngine.Random.Range(ScaleMin, ScaleMax);
             
