@@ -191,6 +191,7 @@ public class ComponentTests : Play
         jump.Go();
         Run("wait 1");
         Assert.True(Vector3.Distance(jump.transform.position, new Vector3(0, 2, 0)) < 0.1f);
+        Assert.Equal("IDLE", Get<object>(glide, "_state").ToString());
     }
 
     [Fact]

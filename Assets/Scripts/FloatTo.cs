@@ -133,6 +133,10 @@ public class FloatTo : MonoBehaviour
                     transform.position = _startPos;
                     ChangeState( STATE.IDLE );
                 }
+                else if ( Vector3.Distance( _startPos, transform.position ) < 0.1f )
+                {
+                    ChangeState( STATE.IDLE );
+                }
                 else
                 {
                     if ( IgnoreTimeScale )
