@@ -38,7 +38,7 @@ public class SoundManager : MonoBehaviour {
 		_instance = this;
 	}
 	
-	void Destroy() {
+	void OnDestroy() {
 		_instance = null;
 	}
 	void Start () {

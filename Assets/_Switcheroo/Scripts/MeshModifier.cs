@@ -17,7 +17,7 @@ public class MeshModifier : MonoBehaviour {
         }
 	}
 
-    void Destroy()
+    void OnDestroy()
     {
         if (_sliceAble != null)
         {
