@@ -145,7 +145,7 @@ namespace Ixrito.RightSlice
                     time = Time.timeSinceLevelLoad;
                 }
 
-                if (!runningOnTouchDevice) {
+                if (!runningOnTouchDevice && MouseInput) {
                     if (!touchEnding) {
                         xValue = Input.mousePosition.x;
                         yValue = Input.mousePosition.y;
@@ -238,7 +238,7 @@ namespace Ixrito.RightSlice
                 dt = .1f;
             }
 
-            j = _head - _length;
+            j = _head - _length + 1;
             if (j < 0) {
                 j += MaxLength;
             }
@@ -249,7 +249,7 @@ namespace Ixrito.RightSlice
 
                 _lifeTime [j] -= dt;
                 if (_lifeTime [j] <= 0f) {
-                    shrink = i;
+                    shrink = i + 1;
                 }
                 j++;
             }
